@@ -1,5 +1,4 @@
 using PrinoVex.Web.Common;
-using PrinoVex.Web.Common.Threading;
 using PrinoVex.Web.FileSystem.DataProvider.Model;
 using PrinoVex.Web.FileSystem.DataProvider.Repositories;
 using System;
@@ -26,7 +25,7 @@ namespace PrinoVex.Web.FileSystem
         {
             get
             {
-                return Authenticator.RootPath + "\\" + UserEmailID;
+                return FileSystem.Authenticator.RootPath + "\\" + UserEmailID;
             }
         }
         FilesystemFolder m_RootFolder = null;
@@ -49,7 +48,7 @@ namespace PrinoVex.Web.FileSystem
         {
             get
             {
-                return Authenticator.RootPath + "\\" + UserEmailID + "\\" + "Users";
+                return FileSystem.Authenticator.RootPath + "\\" + UserEmailID + "\\" + "Users";
             }
         }
 

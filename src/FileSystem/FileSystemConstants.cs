@@ -1,5 +1,3 @@
-using PrinoVex.Web.FileSystem.Common.Authentication;
-
 namespace PrinoVex.Web.FileSystem
 {
     public class FileSystemConstants

@@ -1,0 +1,28 @@
+namespace PrinoVex.Web.Common
+{
+    /// <summary>
+    /// One chunk of a document sent to IDocumentProvider.WriteChunk.
+    /// </summary>
+    public class ChunkData
+    {
+        /// <summary>
+        /// This chunk's bytes.
+        /// </summary>
+        public byte[] FileData { get; set; }
+
+        /// <summary>
+        /// Size of the whole file, not of this chunk.
+        /// </summary>
+        public long FileSize { get; set; }
+
+        /// <summary>
+        /// Position of this chunk, from 0.
+        /// </summary>
+        public int ChunkIndex { get; set; }
+
+        /// <summary>
+        /// How many bytes of the file were sent before this chunk.
+        /// </summary>
+        public long EndOffset { get; set; }
+    }
+}
