@@ -25,7 +25,7 @@ namespace PrinoVex.Web.FileSystem
         {
             get
             {
-                return FileSystem.Authenticator.RootPath + "\\" + UserEmailID;
+                return FileSystem.Authenticator.RootPath + Path.DirectorySeparatorChar + UserEmailID;
             }
         }
         FilesystemFolder m_RootFolder = null;
@@ -48,7 +48,7 @@ namespace PrinoVex.Web.FileSystem
         {
             get
             {
-                return FileSystem.Authenticator.RootPath + "\\" + UserEmailID + "\\" + "Users";
+                return FileSystem.Authenticator.RootPath + Path.DirectorySeparatorChar + UserEmailID + Path.DirectorySeparatorChar + "Users";
             }
         }
 
@@ -115,7 +115,7 @@ namespace PrinoVex.Web.FileSystem
                         // A different item already owns this name under the same parent; the
                         // number of same-named records picks the counter suffix.
                         var fileCount = FileSystemRepo.FolderRepo.GetCount(
-                                            folder => folder.SourceName.Equals(Item.ItemName, StringComparison.CurrentCultureIgnoreCase)
+                                            folder => folder.SourceName.ToLower() == Item.ItemName.ToLower()
                                                       && folder.ParentID.ToString() == Item.ParentItemID
                                         );
 
@@ -210,7 +210,7 @@ namespace PrinoVex.Web.FileSystem
                         // Example: two earlier records named "a.txt" under this parent give a
                         // count of 2, and the counter helper gets 2.
                         var fileCount = FileSystemRepo.FileRepo.GetCount(
-                                            f => f.SourceName.Equals(Item.ItemName, StringComparison.CurrentCultureIgnoreCase)
+                                            f => f.SourceName.ToLower() == Item.ItemName.ToLower()
                                                       && f.ParentID.ToString() == Item.ParentItemID
                                         );
 
@@ -265,13 +265,13 @@ namespace PrinoVex.Web.FileSystem
         private static string CombineChildPath(string ParentPath, string Name)
         {
             // Names holding a path separator, or made only of spaces and dots, are rejected; an
-            // empty name is let through and yields a path ending in a backslash.
+            // empty name is let through and yields a path ending in a separator.
             if (!string.IsNullOrEmpty(Name)
                 && (Name.IndexOfAny(new[] { '\\', '/' }) >= 0 || Name.TrimEnd(' ', '.').Length == 0))
             {
                 throw new ArgumentException("Invalid file or folder name: " + Name);
             }
-            return ParentPath + "\\" + Name;
+            return ParentPath + Path.DirectorySeparatorChar + Name;
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace PrinoVex.Web.FileSystem
         {
             FolderItem rootFolder = null;
             var rootFolderStr = CategoryType.ToString();
-            var path = RootPath + "\\" + rootFolderStr;
+            var path = RootPath + Path.DirectorySeparatorChar + rootFolderStr;
             m_RootFolder = FileSystemRepo.FolderRepo.GetByPath(path);
             if (m_RootFolder == null)
             {

@@ -24,6 +24,7 @@ namespace Security.Tests
             Assert.True(chunks.WriteChunk(document, ref second));
 
             var path = ((FilesystemFile)document.Item).Path;
+            Assert.Equal(Path.Combine(Host.Root, "document@x.org", "Document", "Reports", "a.txt"), path);
             Assert.Equal("abcdef", File.ReadAllText(path));
         }
 

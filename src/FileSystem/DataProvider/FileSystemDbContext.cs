@@ -47,12 +47,12 @@ namespace PrinoVex.Web.FileSystem.DataProvider
 
         static string GetUserDatabasePath(string UserEmail)
         {
-            var DBPath = Authenticator.RootPath + "\\" + UserEmail;
+            var DBPath = Authenticator.RootPath + Path.DirectorySeparatorChar + UserEmail;
             if (!Directory.Exists(DBPath))
             {
                 Directory.CreateDirectory(DBPath);
             }
-            return DBPath + "\\Backup.db";
+            return DBPath + Path.DirectorySeparatorChar + "Backup.db";
         }
     }
 }

@@ -41,7 +41,7 @@ namespace PrinoVex.Web.FileSystem.Documents.ICalendar
             StringBuilder sb = new StringBuilder();
             // For folder path C:\Backup\Cal and item name Weekly this gives
             // C:\Backup\Cal\Weekly.ics.
-            string Path = oFolder.Path + "\\" + Item.ItemName+ ".ics";
+            string Path = oFolder.Path + System.IO.Path.DirectorySeparatorChar + Item.ItemName+ ".ics";
             // A new file gets the calendar header. An existing file is read back with its trailing
             // closing text trimmed, so this event lands inside the same calendar.
             if (!File.Exists(Path))
