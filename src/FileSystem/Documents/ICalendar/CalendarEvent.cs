@@ -39,8 +39,8 @@ namespace PrinoVex.Web.FileSystem.Documents.ICalendar
             FileSystemRepository oRepo = new FileSystemRepository(Item.UserEmailID);
             var oFolder = oRepo.FolderRepo.GetByID(Item.ParentItemID);
             StringBuilder sb = new StringBuilder();
-            // For folder path C:\Backup\Cal and item name Weekly this gives
-            // C:\Backup\Cal\Weekly.ics.
+            // For folder path /backup/Cal and item name Weekly this gives /backup/Cal/Weekly.ics,
+            // joined with the platform's separator.
             string Path = oFolder.Path + System.IO.Path.DirectorySeparatorChar + Item.ItemName+ ".ics";
             // A new file gets the calendar header. An existing file is read back with its trailing
             // closing text trimmed, so this event lands inside the same calendar.
