@@ -99,7 +99,7 @@ namespace Example
                     int read;
                     for (var Index = 0; (read = stream.Read(buffer, 0, ChunkSize)) > 0; Index++)
                     {
-                        var chunk = new ChunkData { FileData = buffer[..read], FileSize = stream.Length, ChunkIndex = Index, EndOffset = stream.Position - read };
+                        var chunk = new ChunkData { FileData = buffer[..read], FileSize = stream.Length, ChunkIndex = Index, EndOffset = stream.Position - 1 };
                         chunks.WriteChunk(document, ref chunk);
                     }
                     Print(document);

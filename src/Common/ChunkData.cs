@@ -21,7 +21,7 @@ namespace PrinoVex.Web.Common
         public int ChunkIndex { get; set; }
 
         /// <summary>
-        /// How many bytes of the file were sent before this chunk.
+        /// Offset in the file of this chunk's last byte.
         /// </summary>
         public long EndOffset { get; set; }
     }

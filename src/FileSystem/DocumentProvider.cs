@@ -146,9 +146,9 @@ namespace PrinoVex.Web.FileSystem
 
                 if (fileObj != null)
                 {
-                    // The loop ends only after a write succeeds. Any exception inside it, such as
-                    // the file being locked, is swallowed and the write is retried with no limit
-                    // or delay.
+                    // The loop ends after a write succeeds. An exception inside it, such as the
+                    // file being locked, is retried after a short wait; the fifth one is thrown.
+                    int attempts = 0;
                     while (true)
                     {
                         try
@@ -174,11 +174,11 @@ namespace PrinoVex.Web.FileSystem
                             {
                                 using (var fs = System.IO.File.Open(fileObj.Path, System.IO.FileMode.Open))
                                 {
-                                    // For a resent chunk the bytes are written from EndOffset, or
-                                    // from the start when ChunkIndex is 0. For example, with
-                                    // ChunkIndex 2 and EndOffset 4096 the write starts at byte
-                                    // 4096.
-                                    long offset = ChunkData.ChunkIndex > 0 ? ChunkData.EndOffset : 0;
+                                    // For a resent chunk the bytes are written from the chunk's
+                                    // first byte, or from the start when ChunkIndex is 0. For
+                                    // example, a 4096-byte chunk with EndOffset 8191 starts at
+                                    // byte 4096.
+                                    long offset = ChunkData.ChunkIndex > 0 ? ChunkData.EndOffset - ChunkData.FileData.Length + 1 : 0;
                                     fs.Seek(offset, System.IO.SeekOrigin.Begin);
                                     fs.Write(ChunkData.FileData, 0, ChunkData.FileData.Length);
                                 }
@@ -187,7 +187,13 @@ namespace PrinoVex.Web.FileSystem
                             break;
                         }
                         catch (Exception)
-                        { }
+                        {
+                            if (++attempts == 5)
+                            {
+                                throw;
+                            }
+                            System.Threading.Thread.Sleep(100);
+                        }
                     }
 
                     return true;

@@ -107,10 +107,11 @@ namespace PrinoVex.Web.FileSystem
                 }
                 else
                 {
-                    // The directory already exists, so a record with the same SourceID means this
-                    // item was written before and is reused as is.
-                    folder = FileSystemRepo.FolderRepo.Search(f => f.SourceID == Item.ItemID).FirstOrDefault();
-                    if (folder == null)
+                    // The directory already exists, so a record of this category with the same
+                    // SourceID means this item was written before and is reused as is. A category
+                    // root's directory with no such record is taken over as it is.
+                    folder = FileSystemRepo.FolderRepo.Search(f => f.SourceID == Item.ItemID && f.CategoryType == CategoryType).FirstOrDefault();
+                    if (folder == null && Item.ItemID != ROOT_FOLDER_ID)
                     {
                         // A different item already owns this name under the same parent; the
                         // number of same-named records picks the counter suffix.
@@ -220,9 +221,10 @@ namespace PrinoVex.Web.FileSystem
                     }
                     else
                     {
-                        // A file with a matching record is overwritten in place and no new record
-                        // is inserted.
-                        File.WriteAllText(FilePath, FileContent);
+                        // A file with a matching record is overwritten at the record's own path,
+                        // which may carry a counter, and no new record is inserted. A calendar's
+                        // record is matched by parent, and its content was read from FilePath.
+                        File.WriteAllText(Item is CalendarItem ? FilePath : file.Path, FileContent);
                     }
                 }
                 if (file == null)

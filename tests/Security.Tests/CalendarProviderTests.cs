@@ -18,7 +18,7 @@ namespace Security.Tests
             CalendarItem written = null;
             foreach (var UID in new[] { "e1", "e2" })
             {
-                var calendarEvent = new CalendarEvent { UID = UID, Summary = "Meeting", StartDate = "20261214", EndDate = "20261215", Organizer = new Organizer { CN = "Cal", MailTo = "calendar@x.org" } };
+                var calendarEvent = new CalendarEvent { UID = UID, Summary = "Meeting", StartDate = "20261214", EndDate = "20261215", Organizer = new Organizer { CN = "Cal", MailTo = "calendar@x.org" }, Attendees = new() { new EventAttendees { CN = "Ada", MailTo = "ada@x.org", Role = "REQ-PARTICIPANT", PartStatus = EventStatus.CONFIRMED } } };
                 written = provider.Write(new CalendarItem("calendar@x.org", calendarEvent) { ItemID = UID, ItemName = "Work", ParentItemID = folder.ItemID });
             }
 
@@ -28,6 +28,7 @@ namespace Security.Tests
             Assert.Equal(1, provider.FileSystemRepo.FileRepo.GetCount());
             var lines = File.ReadAllLines(file.Path);
             var blocks = lines.Where(Line => Line.StartsWith("BEGIN:") || Line.StartsWith("END:") || Line.StartsWith("UID:"));
+            Assert.Contains("ATTENDEE;ROLE=REQ-PARTICIPANT;PARTSTAT=ACCEPTED;CN=Ada:MAILTO:ada@x.org", lines);
             Assert.Equal(new[] { "BEGIN:VCALENDAR", "BEGIN:VEVENT", "UID:e1", "END:VEVENT", "BEGIN:VEVENT", "UID:e2", "END:VEVENT", "END:VCALENDAR" }, blocks);
         }
     }

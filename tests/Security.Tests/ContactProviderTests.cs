@@ -37,12 +37,14 @@ namespace Security.Tests
             card.WorkFax.Number = "123";
             card.HomeAddress.StreetAddress = "1 Main St\nFlat 2";
             card.HomeAddress.City = "Oslo";
+            card.HomeAddress.PostalCode = "0150";
+            card.HomeAddress.State = "Viken";
 
             var lines = card.ToString().Split('\n');
 
             Assert.Contains("NOTE;ENCODING=QUOTED-PRINTABLE:one=0D=0Atwo=0D=0Athree", lines);
             Assert.Contains("TEL;TYPE=WORK;FAX:123", lines);
-            Assert.Contains("ADR;TYPE=HOME;LABEL=\"1 Main St,Flat 2\\nOslo\";ENCODING=QUOTED-PRINTABLE:;;1 Main St=0D=0AFlat 2;Oslo;;;", lines);
+            Assert.Contains("ADR;TYPE=HOME;LABEL=\"1 Main St,Flat 2\\nOslo\\n0150\\nViken\";ENCODING=QUOTED-PRINTABLE:;;1 Main St=0D=0AFlat 2;Oslo;Viken;0150;", lines);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using PrinoVex.Web.Common;
 using PrinoVex.Web.FileSystem;
 using PrinoVex.Web.FileSystem.DataProvider.Model;
@@ -16,8 +17,8 @@ namespace Security.Tests
             var folder = Host.Join(provider, "document@x.org", "Reports");
             var document = provider.Write(new DocumentItem("document@x.org", null) { ItemID = "doc-1", ItemName = "a.txt", ParentItemID = folder.ItemID, SizeEstimate = 6 });
             IDocumentProvider<DocumentItem> chunks = provider;
-            var first = new ChunkData { FileData = Encoding.ASCII.GetBytes("abc"), FileSize = 6, ChunkIndex = 0, EndOffset = 0 };
-            var second = new ChunkData { FileData = Encoding.ASCII.GetBytes("def"), FileSize = 6, ChunkIndex = 1, EndOffset = 3 };
+            var first = new ChunkData { FileData = Encoding.ASCII.GetBytes("abc"), FileSize = 6, ChunkIndex = 0, EndOffset = 2 };
+            var second = new ChunkData { FileData = Encoding.ASCII.GetBytes("def"), FileSize = 6, ChunkIndex = 1, EndOffset = 5 };
 
             Assert.True(chunks.WriteChunk(document, ref first));
             Assert.True(chunks.WriteChunk(document, ref second));
@@ -41,6 +42,24 @@ namespace Security.Tests
             Assert.True(chunks.WriteChunk(empty, ref nothing));
             Assert.Equal(0, new FileInfo(((FilesystemFile)empty.Item).Path).Length);
             Assert.False(chunks.WriteChunk(new DocumentItem("chunks@x.org", null) { ItemID = "999" }, ref some));
+        }
+
+        [Fact]
+        public void WriteChunkThrowsWhenTheFileCannotBeOpened()
+        {
+            var provider = new DocumentProvider();
+            var folder = Host.Join(provider, "missing@x.org", "Reports");
+            var document = provider.Write(new DocumentItem("missing@x.org", null) { ItemID = "doc-1", ItemName = "a.txt", ParentItemID = folder.ItemID });
+            Directory.Delete(folder.Path, true);
+
+            var call = Task.Run(() => Record.Exception(() =>
+            {
+                var chunk = new ChunkData { FileData = Encoding.ASCII.GetBytes("abc"), FileSize = 3, EndOffset = 2 };
+                ((IDocumentProvider<DocumentItem>)provider).WriteChunk(document, ref chunk);
+            }));
+
+            Assert.True(call.Wait(10000));
+            Assert.IsType<ProviderException>(call.Result);
         }
     }
 }

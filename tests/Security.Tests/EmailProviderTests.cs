@@ -20,6 +20,12 @@ namespace Security.Tests
             Assert.Equal("Hi.eml", file.Name);
             Assert.Equal("Subject: Hi\r\n\r\nHello", File.ReadAllText(file.Path));
             Assert.Equal(CategoryType.Email, file.CategoryType);
+
+            var other = provider.Write(new EmailItem("email@x.org", "Subject: Hi\r\n\r\nAgain") { ItemID = "mail-2", ItemName = "Hi", ParentItemID = folder.ItemID });
+            provider.Write(new EmailItem("email@x.org", "Subject: Hi\r\n\r\nOnce more") { ItemID = "mail-2", ItemName = "Hi", ParentItemID = folder.ItemID });
+
+            Assert.Equal("Subject: Hi\r\n\r\nHello", File.ReadAllText(file.Path));
+            Assert.Equal("Subject: Hi\r\n\r\nOnce more", File.ReadAllText(((FilesystemFile)other.Item).Path));
         }
 
         [Fact]

@@ -65,7 +65,9 @@ namespace PrinoVex.Web.FileSystem.Documents.ICalendar
             {
                 foreach (var oAttendee in Attendees)
                 {
-                    sb.AppendLine("ATTENDEE;ROLE=" + oAttendee.Role + ";PARTSTAT=" + oAttendee.PartStatus + ";CN=" + oAttendee.CN + ":MAILTO:" + oAttendee.MailTo);
+                    // PARTSTAT has no CONFIRMED or CANCELLED; they are written as ACCEPTED and DECLINED.
+                    var PartStatus = oAttendee.PartStatus == EventStatus.CONFIRMED ? "ACCEPTED" : oAttendee.PartStatus == EventStatus.CANCELLED ? "DECLINED" : oAttendee.PartStatus.ToString();
+                    sb.AppendLine("ATTENDEE;ROLE=" + oAttendee.Role + ";PARTSTAT=" + PartStatus + ";CN=" + oAttendee.CN + ":MAILTO:" + oAttendee.MailTo);
                 }
             }
             sb.AppendLine("DTSTART;VALUE=DATE:" + StartDate);

@@ -68,8 +68,8 @@ namespace PrinoVex.Web.FileSystem.Documents.VCards {
 			// quoted-printable CRLF "=0D=0A"; a "\r" before a "\n" is left in place.
 			sb.Append( StreetAddress?.Replace( "\n", "=0D=0A" ) + ";" );
 			sb.Append( City + ";" ); // City
-			sb.Append( PostalCode + ";" ); // Post Code
-			sb.AppendLine( State + ";" + Country ); // State  & & Country
+			sb.Append( State + ";" ); // Region
+			sb.AppendLine( PostalCode + ";" + Country ); // Post Code & Country
 			return sb.ToString( );
 		}
 
