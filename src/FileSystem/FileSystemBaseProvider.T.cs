@@ -115,12 +115,12 @@ namespace PrinoVex.Web.FileSystem
                     {
                         // A different item already owns this name under the same parent; the
                         // number of same-named records picks the counter suffix.
-                        var fileCount = FileSystemRepo.FolderRepo.GetCount(
-                                            folder => folder.SourceName.ToLower() == Item.ItemName.ToLower()
-                                                      && folder.ParentID.ToString() == Item.ParentItemID
+                        var folderCount = FileSystemRepo.FolderRepo.GetCount(
+                                            f => f.SourceName.ToLower() == Item.ItemName.ToLower()
+                                                      && f.ParentID.ToString() == Item.ParentItemID
                                         );
 
-                        FolderName = Helper.PrepareFileFolderNameWithCounter(FolderName, fileCount);
+                        FolderName = Helper.PrepareFileFolderNameWithCounter(FolderName, folderCount);
                         FolderPath = ItemPath = CombineChildPath(ItemPath, FolderName);
                         Directory.CreateDirectory(FolderPath);
                     }
@@ -258,7 +258,7 @@ namespace PrinoVex.Web.FileSystem
             }
         }
 
-        public delegate ProviderItem PrepareItem(ProviderItem SourceItem, FilesystemFile FilesystemFileOb, object Object);
+        public delegate ProviderItem PrepareItem(ProviderItem SourceItem, FilesystemFile DestinationFileObj, object Object);
 
         #endregion
 

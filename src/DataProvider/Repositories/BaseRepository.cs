@@ -87,7 +87,7 @@ namespace PrinoVex.Web.DataProvider.Repositories
         public T GetByID(long id)
         {
             // Returns null when no row has this ID.
-            return GetDbContext().Set<T>().Where(T => T.ID == id).FirstOrDefault();
+            return GetDbContext().Set<T>().Where(e => e.ID == id).FirstOrDefault();
         }
         public T GetByID(string id)
         {
