@@ -121,7 +121,7 @@ namespace PrinoVex.Web.FileSystem
                                         );
 
                         FolderName = Helper.PrepareFileFolderNameWithCounter(FolderName, folderCount);
-                        FolderPath = ItemPath = CombineChildPath(ItemPath, FolderName);
+                        FolderPath = CombineChildPath(ItemPath, FolderName);
                         Directory.CreateDirectory(FolderPath);
                     }
                 }
@@ -304,8 +304,7 @@ namespace PrinoVex.Web.FileSystem
         protected FolderItem CreateRootFolder()
         {
             FolderItem rootFolder = null;
-            var rootFolderStr = CategoryType.ToString();
-            var path = RootPath + Path.DirectorySeparatorChar + rootFolderStr;
+            var path = RootPath + Path.DirectorySeparatorChar + CategoryType.ToString();
             m_RootFolder = FileSystemRepo.FolderRepo.GetByPath(path);
             if (m_RootFolder == null)
             {
