@@ -39,9 +39,9 @@ namespace PrinoVex.Web.DataProvider.Repositories
         T GetByID(long ID);
         
         /// <summary>
-        /// Returns <see cref="BaseEntity"/> by SourceID.
+        /// Returns <see cref="BaseEntity"/> by ID written as a string.
         /// </summary>
-        /// <param name="ID">SourceID of <see cref="BaseEntity"/></param>
+        /// <param name="ID">ID of <see cref="BaseEntity"/> as a string</param>
         /// <returns> <see cref="BaseEntity"/> </returns>
         T GetByID(string ID);
         #endregion

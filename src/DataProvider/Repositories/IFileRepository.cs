@@ -3,7 +3,7 @@ using PrinoVex.Web.FileSystem.DataProvider.Model;
 namespace PrinoVex.Web.DataProvider.Repositories
 {
     /// <summary>
-    /// File repository; the inherited GetByID(string) also looks up by source id.
+    /// File repository; the inherited GetByID(string) looks up by the numeric ID written as a string.
     /// </summary>
     public interface IFileRepository : IBaseRepository<FilesystemFile>
     {
